@@ -89,9 +89,9 @@ public class Goal : MonoBehaviour
         foreach (var lightRay in lightRayList)
         {
             RaycastHit hitInfo;
-            // The whole ray counts, not just the segment up to its end, so a beam blocked before
-            // the goal can still score.
-            if (Raycast(lightRay.ray, out hitInfo))
+            // Only the traced segment counts, from the ray's origin up to its end, so a beam
+            // stopped before the goal does not score.
+            if (Raycast(lightRay.ray, Vector3.Distance(lightRay.ray.origin, lightRay.end), out hitInfo))
             {
                 currentHittingColorList.Add(lightRay.lightColor);
             }
@@ -132,15 +132,16 @@ public class Goal : MonoBehaviour
     /// Check cura light rays between colliders
     /// </summary>
     /// <param name="incomingRay"></param>
+    /// <param name="maxDistance">length of the traced segment</param>
     /// <param name="hitInfo"></param>
     /// <returns></returns>
-    private bool Raycast(Ray incomingRay, out RaycastHit hitInfo)
+    private bool Raycast(Ray incomingRay, float maxDistance, out RaycastHit hitInfo)
     {
         var colliders = GetComponentsInChildren<Collider>();
         hitInfo = new RaycastHit();
         foreach (var collider in colliders)
         {
-            if (collider.Raycast(incomingRay, out hitInfo, float.PositiveInfinity))
+            if (collider.Raycast(incomingRay, out hitInfo, maxDistance))
             {
                 return true;
             }
