@@ -68,8 +68,8 @@ namespace UnityEngine
         /// Half the height of the view in world units
         /// </summary>
         public float orthographicSize { get; set; } = 5f;
-        public int pixelWidth { get; set; } = 1280;
-        public int pixelHeight { get; set; } = 720;
+        public int pixelWidth { get { return 1280; } }
+        public int pixelHeight { get { return 720; } }
 
         /// <summary>
         /// The world point under a pixel, (0, 0) at the bottom left, z world units in front of the camera
