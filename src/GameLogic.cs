@@ -261,8 +261,9 @@ public class GameLogic : MonoBehaviour
     {
         foreach (var item in rayRendererList)
         {
-            // DestroyImmediate removes last frame's lines before new ones are drawn, so the two
-            // sets never overlap on screen.
+            // DestroyImmediate removes last frame's lines and their material copies before new ones
+            // are drawn, so the two sets never overlap on screen and no copy is left behind.
+            DestroyImmediate(item.sharedMaterial);
             DestroyImmediate(item.gameObject);
         }
         rayRendererList.Clear();
@@ -295,7 +296,7 @@ public class GameLogic : MonoBehaviour
     {
         var rayRenderer = Instantiate(rayRendererPrefab);
         rayRenderer.widthMultiplier = rayWidth;
-        // A fresh material copy is made for every line on every frame.
+        // A fresh material copy is made for every line on every frame, and destroyed with the line.
         var material = Instantiate(rayMaterial);
         (rayRenderer.GetComponent<Renderer>()).material = material;
         rayRenderer.SetPosition(0, start);

@@ -45,9 +45,9 @@ public class MouseControl : MonoBehaviour
         {
             return;
         }
-        // The z of 0 fed to ScreenToWorldPoint gives the camera-plane point for a perspective
-        // camera; z is then set to 0 to keep pieces in the play plane.
-        var worldPositionMouse = new Vector3(Input.mousePosition.x, Input.mousePosition.y);
+        // The mouse is taken at the camera's distance from the play plane, so a perspective camera
+        // maps it onto that plane too; z is then set to 0 to keep pieces in the play plane.
+        var worldPositionMouse = new Vector3(Input.mousePosition.x, Input.mousePosition.y, -Camera.main.transform.position.z);
         worldPositionMouse = Camera.main.ScreenToWorldPoint(worldPositionMouse);
         worldPositionMouse.z = 0;
         var distance = Vector3.Distance(goalTransform.position, worldPositionMouse);

@@ -27,6 +27,10 @@ namespace Tests
             Near(new Vector3(980, 0), red.GetPosition(1));
             var blue = Assert.Single(Lines(LightColor.Blue));
             Near(new Vector3(-20, 0) + new Vector3(1, 1).normalized * 1000, blue.GetPosition(1));
+
+            int materials = Resources.FindObjectsOfTypeAll<Material>().Length;
+            Player.Frame(FrameTime);
+            Assert.Equal(materials, Resources.FindObjectsOfTypeAll<Material>().Length);
         }
 
         [Fact]
@@ -189,6 +193,10 @@ namespace Tests
 
             Drag("Gate", -20, -15);
             Near(new Vector3(10, -10), GameObject.Find("Gate").transform.position);
+
+            Camera.main.orthographic = false;
+            Drag("Spitter", 10, 5);
+            Near(new Vector3(2.89f, 1.44f), GameObject.Find("Spitter").transform.position);
         }
 
         [Fact]

@@ -36,10 +36,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes a game object and its children out of their scene
+        /// Takes a game object and its children out of their scene, or a material out of the live ones
         /// </summary>
         public static void DestroyImmediate(Object obj)
         {
+            if (obj is Material)
+            {
+                Material.live.Remove((Material)obj);
+                return;
+            }
             var gameObject = (GameObject)obj;
             gameObject.transform.parent?.children.Remove(gameObject.transform);
             foreach (var item in gameObject.Descendants().ToList())

@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine, which can't run here: nothing is drawn; the host reads these to show the screen.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -8,7 +10,35 @@ namespace UnityEngine
     /// </summary>
     public class Material : Object
     {
+        /// <summary>
+        /// Materials made and not yet destroyed
+        /// </summary>
+        internal static readonly List<Material> live = new List<Material>();
+
+        public Material()
+        {
+            live.Add(this);
+        }
+
         public Color color { get; set; } = Color.white;
+
+        internal override Object Copy()
+        {
+            var copy = (Material)base.Copy();
+            live.Add(copy);
+            return copy;
+        }
+    }
+
+    public static class Resources
+    {
+        /// <summary>
+        /// Every live object of a type, in a scene or not; here only materials are kept
+        /// </summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return Material.live.OfType<T>().ToArray();
+        }
     }
 
     /// <summary>
@@ -18,6 +48,11 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
+
+        /// <summary>
+        /// The material as assigned; reading material copies nothing here either
+        /// </summary>
+        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
 
     public class MeshRenderer : Renderer
@@ -55,7 +90,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// An orthographic camera looking along its forward axis at a screen of pixelWidth by pixelHeight
+    /// A camera looking along its forward axis at a screen of pixelWidth by pixelHeight
     /// </summary>
     public class Camera : Behaviour
     {
@@ -64,10 +99,17 @@ namespace UnityEngine
         /// </summary>
         public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(); } }
 
+        public bool orthographic { get; set; }
+
         /// <summary>
-        /// Half the height of the view in world units
+        /// Half the height of the view in world units, when orthographic
         /// </summary>
         public float orthographicSize { get; set; } = 5f;
+
+        /// <summary>
+        /// The view's full height in degrees, when perspective
+        /// </summary>
+        public float fieldOfView { get; set; } = 60f;
         public int pixelWidth { get { return 1280; } }
         public int pixelHeight { get { return 720; } }
 
@@ -76,7 +118,8 @@ namespace UnityEngine
         /// </summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float unitsPerPixel = 2f * orthographicSize / pixelHeight;
+            float halfHeight = orthographic ? orthographicSize : position.z * (float)Math.Tan(fieldOfView * Math.PI / 360);
+            float unitsPerPixel = 2f * halfHeight / pixelHeight;
             return transform.position
                 + transform.right * ((position.x - pixelWidth / 2f) * unitsPerPixel)
                 + transform.up * ((position.y - pixelHeight / 2f) * unitsPerPixel)
