@@ -40,18 +40,7 @@ namespace UnityEngine
         /// </summary>
         public static void DestroyImmediate(Object obj)
         {
-            if (obj is Material)
-            {
-                Material.live.Remove((Material)obj);
-                return;
-            }
-            var gameObject = (GameObject)obj;
-            gameObject.transform.parent?.children.Remove(gameObject.transform);
-            foreach (var item in gameObject.Descendants().ToList())
-            {
-                item.scene?.objects.Remove(item);
-                item.scene = null;
-            }
+            obj.Release();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -67,6 +56,10 @@ namespace UnityEngine
         internal virtual Object Copy()
         {
             return (Object)MemberwiseClone();
+        }
+
+        internal virtual void Release()
+        {
         }
     }
 
@@ -160,6 +153,16 @@ namespace UnityEngine
                 copy.transform.children.Add(childCopy.transform);
             }
             return copy;
+        }
+
+        internal override void Release()
+        {
+            transform.parent?.children.Remove(transform);
+            foreach (var item in Descendants().ToList())
+            {
+                item.scene?.objects.Remove(item);
+                item.scene = null;
+            }
         }
     }
 

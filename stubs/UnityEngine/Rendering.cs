@@ -28,6 +28,11 @@ namespace UnityEngine
             live.Add(copy);
             return copy;
         }
+
+        internal override void Release()
+        {
+            live.Remove(this);
+        }
     }
 
     public static class Resources
