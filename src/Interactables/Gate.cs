@@ -90,22 +90,22 @@ namespace Interactables
         public override List<Data.LightRay> RetrieveDirectedRayList(Data.LightRay incoming, Vector3 rayHitPosition)
         {
             var directedLightRays = new List<Data.LightRay>();
-            var node1Right = inputGate.transform.right;
-            var dotIncomingWithNode1 = Vector3.Dot(incoming.ray.direction, node1Right);
+            var inputGateRight = inputGate.transform.right;
+            var dotIncomingWithInputGateRight = Vector3.Dot(incoming.ray.direction, inputGateRight);
             bool colorAccepted = AcceptColor(incoming.lightColor);
             // Entry happens only when the beam travels against the input gate's right axis, and
             // only if the filter accepts the colour; otherwise no ray is made.
-            if (dotIncomingWithNode1 >= 0 || !colorAccepted)
+            if (dotIncomingWithInputGateRight >= 0 || !colorAccepted)
             {
                 return directedLightRays;
             }
             var lightColorList = ConvertColor(incoming.lightColor);
-            var node1Up = inputGate.transform.up;
-            var dotIncomingAWithNode1Up = Vector3.Dot(incoming.ray.direction, node1Up);
+            var inputGateUp = inputGate.transform.up;
+            var dotIncomingWithInputGateUp = Vector3.Dot(incoming.ray.direction, inputGateUp);
             // The parts of the beam along the input gate's right and up axes are moved onto the
             // output gate's axes and negated, so the exit direction follows the output gate's
             // orientation.
-            var directedRay =  -(outputGate.transform.right * dotIncomingWithNode1) - (outputGate.transform.up * dotIncomingAWithNode1Up);
+            var directedRay =  -(outputGate.transform.right * dotIncomingWithInputGateRight) - (outputGate.transform.up * dotIncomingWithInputGateUp);
 
             Data.LightRay lightRay = new Data.LightRay();
             // The new ray starts at the centre of the output gate, not at the hit point.
