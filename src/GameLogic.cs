@@ -298,7 +298,7 @@ public class GameLogic : MonoBehaviour
         rayRenderer.widthMultiplier = rayWidth;
         // A fresh material copy is made for every line on every frame, and destroyed with the line.
         var material = Instantiate(rayMaterial);
-        (rayRenderer.GetComponent<Renderer>()).material = material;
+        rayRenderer.GetComponent<Renderer>().material = material;
         rayRenderer.SetPosition(0, start);
         rayRenderer.SetPosition(1, end);
         rayRenderer.startColor = color;

@@ -46,7 +46,7 @@ public class Goal : MonoBehaviour
         for (int i = 0; i < colorForSuccessList.Count; i++)
         {
             // Example: for 3 colours the angles are 0, 120 and 240 degrees around the goal.
-            float angle = 360 * (i / (float)(colorForSuccessList.Count));
+            float angle = 360 * (i / (float)colorForSuccessList.Count);
             var circularOrientation = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.up;
             // 1.3 is the radius, in child-local units.
             var position = circularOrientation * 1.3f;
